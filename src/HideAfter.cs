@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class HideAfter : MonoBehaviour
+{
+    public float timeHide;
+
+    private void Start()
+    {
+        // Hide is called by name, so renaming the method silently stops the delayed hide.
+        Invoke("Hide", timeHide);
+    }
+
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+}
