@@ -4,7 +4,7 @@ public class HideAfter : MonoBehaviour
 {
     public float timeHide;
 
-    private void Start()
+    private void OnEnable()
     {
         // Hide is called by name, so renaming the method silently stops the delayed hide.
         Invoke("Hide", timeHide);
