@@ -61,7 +61,7 @@ namespace UnityEngine
             }
             foreach (Object obj in destroyed.ToArray())
             {
-                Destroy(obj as GameObject ?? ((Component)obj).gameObject);
+                Destroy((GameObject)obj);
             }
             destroyed.Clear();
             if (sceneToLoad != null)
