@@ -232,7 +232,7 @@ public class TypingManager : MonoBehaviour
     {
         // The match is case-sensitive and must be at the front: "b" matches "bola" but "o" does
         // not.
-        return currentString.IndexOf(letter) == 0;
+        return currentString.IndexOf(letter, System.StringComparison.Ordinal) == 0;
     }
 
     public void RemoveLetter()

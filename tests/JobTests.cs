@@ -88,8 +88,9 @@ public class JobTests
         Assert.Contains(word, shortWords);
         Race.sounds.Clear();
         Race.Press((KeyCode)'x', "x");
+        Race.Press((KeyCode)8, "\b");
         Assert.Equal(word, typing.textShowen.text);
-        Assert.Equal("keyTyping", Race.sounds.Single());
+        Assert.Equal(new[] { "keyTyping", "keyTyping" }, Race.sounds);
         Race.Press((KeyCode)word[0], word.Substring(0, 1));
         Assert.Equal(word.Substring(1), typing.textShowen.text);
 
