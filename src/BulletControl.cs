@@ -35,7 +35,7 @@ public class BulletControl : MonoBehaviour
     {
         if (isShootingTrap)
         {
-            Vector3 moveShoot = new Vector3(0f, 0f, 1f) * speed * Time.deltaTime;
+            Vector3 moveShoot = Vector3.forward * speed * Time.deltaTime;
             transform.Translate(moveShoot);
         }
         else

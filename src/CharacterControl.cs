@@ -73,7 +73,7 @@ public class CharacterControl : MonoBehaviour
         // ends.
         if (isSlowest)
         {
-            Vector3 moveSlowest = new Vector3(0f, 0f, 1f) * moveSpeedSlow * Time.deltaTime;
+            Vector3 moveSlowest = Vector3.forward * moveSpeedSlow * Time.deltaTime;
             transform.Translate(moveSlowest);
 
             _durationSlowest -= Time.deltaTime;
@@ -86,7 +86,7 @@ public class CharacterControl : MonoBehaviour
         }
         else if (isBoosted)
         {
-            Vector3 moveBoosted = new Vector3(0f, 0f, 1f) * moveSpeedBooster * Time.deltaTime;
+            Vector3 moveBoosted = Vector3.forward * moveSpeedBooster * Time.deltaTime;
             transform.Translate(moveBoosted);
 
             _durationBoosted -= Time.deltaTime;
@@ -99,7 +99,7 @@ public class CharacterControl : MonoBehaviour
         }
         else
         {
-            Vector3 moveDefault = new Vector3(0f, 0f, 1f) * moveSpeedDefault * Time.deltaTime;
+            Vector3 moveDefault = Vector3.forward * moveSpeedDefault * Time.deltaTime;
             transform.Translate(moveDefault);
         }
     }

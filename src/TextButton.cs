@@ -7,8 +7,7 @@ public class TextButton : MonoBehaviour
 
     public void SetIn()
     {
-        // Identity rotation.
-        rt.localRotation = new Quaternion(0, 0, 0, 1);
+        rt.localRotation = Quaternion.identity;
     }
 
     public void SetOut()
