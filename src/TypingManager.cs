@@ -37,8 +37,7 @@ public class TypingManager : MonoBehaviour
     public string stringTrap;
 
     /// <summary>
-    /// The size of 100 must equal the number of entries and the 100 in GetShortWord; some words
-    /// appear more than once.
+    /// Some words appear more than once.
     /// </summary>
     string[] listShortWord = new string[100] {
         "bola", "meja", "hati", "bunga", "bintang", "cinta", "biru", "angin", "jalan", "kerja", "domba", "taman",
@@ -51,9 +50,6 @@ public class TypingManager : MonoBehaviour
         "atap", "lampu", "deras", "terap", "lapis", "pelan", "bentuk", "kuda", "benar", "rata", "nyala", "login",
         "benua", "hutan", "nicetry", "sumbu"
     };
-    /// <summary>
-    /// Must stay at 25 entries to match GetLongWord.
-    /// </summary>
     string[] listLongWord = new string[25] {
         "kegagalan", "keberhasilan", "loremipsum", "globalgamejam", "butacinta", "dolorsitamet", "senggoldong",
         "ajarindongpuh", "akumasihpemula", "freefire", "pengenturu", "bangudahbang", "caridoi", "rajamengetik",
@@ -248,14 +244,14 @@ public class TypingManager : MonoBehaviour
 
     public string GetShortWord()
     {
-        // The int overload makes 100 exclusive, so the index is 0 to 99.
-        int randomIndex = Random.Range(0, 100);
+        // The int overload excludes the maximum, so any index is valid.
+        int randomIndex = Random.Range(0, listShortWord.Length);
         return listShortWord[randomIndex];
     }
 
     public string GetLongWord()
     {
-        int randomIndex = Random.Range(0, 25);
+        int randomIndex = Random.Range(0, listLongWord.Length);
         return listLongWord[randomIndex];
     }
 }
