@@ -48,14 +48,14 @@ public class CanvasManager : MonoBehaviour
         SetTimer();
     }
 
-    public void PanelIntro(bool con)
+    public void PanelIntro(bool show)
     {
-        panelIntro.SetActive(con);
+        panelIntro.SetActive(show);
     }
 
-    public void PanelCountDown(bool con)
+    public void PanelCountDown(bool show)
     {
-        panelCountDown.SetActive(con);
+        panelCountDown.SetActive(show);
     }
 
     public void SetTimer()
@@ -86,8 +86,7 @@ public class CanvasManager : MonoBehaviour
         else
         {
             // Truncation makes 3.9 show "3", then "2", then "1".
-            int con1 = (int)GameManager.Instance._timerCD;
-            textTimerCD.text = con1.ToString();
+            textTimerCD.text = ((int)GameManager.Instance._timerCD).ToString();
         }
     }
 
