@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Player runner. Energy runs down over time and each forward step also costs energy, so the player

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
 
 /// <summary>
 /// The order is only used by PlaySFX's comparisons; nothing here depends on the numbers.

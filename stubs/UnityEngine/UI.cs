@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI, TextMeshPro, scene and audio-mixer parts. Nothing is drawn: a text
+// Stand-in for Unity's UI, TextMeshPro and scene parts. Nothing is drawn: a text
 // reports each change of its value, and a scene is built by the builder that play/ registers.
 using System;
 using System.Collections.Generic;
@@ -88,12 +88,5 @@ namespace UnityEngine.SceneManagement
         {
             Engine.sceneToLoad = sceneName;
         }
-    }
-}
-
-namespace UnityEngine.Audio
-{
-    public class AudioMixer : Object
-    {
     }
 }
